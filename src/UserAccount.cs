@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty type. No account state is stored here.
+/// </summary>
+public class UserAccount {
+}
