@@ -223,12 +223,12 @@ public class ControlJob : MonoBehaviour
 			{
 				return;
 			}
-			// With too little popularity, an ad offer is shown only once money_timestamp has
+			// With too little popularity, an ad offer is shown only once popular_timestamp has
 			// passed. Before then, a plain message is shown.
 			if(RuntimeData.userData.usermain.popular < jobConfig.cost_popular)
 			{
 				long now = GenericHelper.Ticks2Secs(DateTime.Now.Ticks);
-				if (now < RuntimeData.userData.userAd.money_timestamp)
+				if (now < RuntimeData.userData.userAd.popular_timestamp)
 				{
 					MessageBox.Create("打工",
 					                  "人气不足!",

@@ -560,14 +560,13 @@ public class RuntimeData : MonoBehaviour {
                     else {
                         stock.today_price = stock.today_price - stock.today_price * percentage;
                     }
-                    // Only target_price is clamped to the table's min and max; today_price is not
-                    // limited here.
-                    if (stock.target_price >= stockCfg.max_price) {
-                        stock.target_price = stockCfg.max_price;
+                    // today_price is held within the table's min and max.
+                    if (stock.today_price >= stockCfg.max_price) {
+                        stock.today_price = stockCfg.max_price;
                     }
-                    else if (stock.target_price <= stockCfg.min_price) {
+                    else if (stock.today_price <= stockCfg.min_price) {
 
-                        stock.target_price = stockCfg.min_price;
+                        stock.today_price = stockCfg.min_price;
                     }
                 }
 
@@ -584,8 +583,8 @@ public class RuntimeData : MonoBehaviour {
     }
 
     /// <summary>
-    /// Level 1 pays the base reward; each further level adds the multiplied value at the full
-    /// level, not at levelcounter. Tricks 16, 17 and 18 then each add 10% in turn, so all three
+    /// Level 1 pays the base reward; each further level adds the multiplied value at that
+    /// level. Tricks 16, 17 and 18 then each add 10% in turn, so all three
     /// give about 1.331 times.
     /// </summary>
     public static long get_company_revenue(GameDB.Company companyConfig, int level) {
@@ -595,7 +594,7 @@ public class RuntimeData : MonoBehaviour {
                 amount = companyConfig.reward;
             }
             else {
-                amount += (long)GenericHelper.GetMulValue(companyConfig.reward, companyConfig.reward_mul, level);
+                amount += (long)GenericHelper.GetMulValue(companyConfig.reward, companyConfig.reward_mul, levelcounter);
             }
         }
 

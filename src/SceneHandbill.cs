@@ -521,6 +521,7 @@ public class SceneHandbill : SceneState {
 			}
 			else {
 				Image_remain.enabled = true;
+				but_restore.gameObject.SetActive(true);
 				string remain = GenericHelper.GetFormatTime(ticks, false);
 				txt_remain.text = string.Format("{0}", remain);
 			}

@@ -43,6 +43,8 @@ public class ShareMgr : MonoBehaviour
         content.SetImageUrl("http://img.example/share/test.png");
         content.SetTitle("test title");
         content.SetShareType((int)ContentType.Image);
+        if (callback != null)
+            dictShareCallback_[PlatformType.WeChatMoments] = callback;
         ssdk_.ShareContent(PlatformType.WeChatMoments, content);
     }
 

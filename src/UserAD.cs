@@ -66,7 +66,7 @@ public class UserAD
 
     public bool OnResetHandbillTimes()
     {
-        revhandbill_timer--;
+        handbill_times--;
 
         if (handbill_times <= 0)
         {
@@ -104,7 +104,7 @@ public class UserAD
     }
 
     /// <summary>
-    /// Always returns false. Only once the timer has passed is it pushed 3 hours (10800 s) ahead.
+    /// Once the timer has passed it is pushed 3 hours (10800 s) ahead and true is returned.
     /// </summary>
     public bool OnResetRevHandbillTimer()
     {
@@ -112,6 +112,7 @@ public class UserAD
         if (time_elap > revhandbill_timer)
         {
             revhandbill_timer = GenericHelper.Ticks2Secs(System.DateTime.Now.Ticks) + 3 * 3600;
+            return true;
         }
         return false;
     }

@@ -82,8 +82,7 @@ public class WndMessage : SceneState
     }
 
     /// <summary>
-    /// InitGUI reads uiroot, which this method never assigns, so it relies on uiroot being usable
-    /// when the component is created. Only the first call runs this setup.
+    /// Only the first call runs this setup.
     /// </summary>
     public static WndMessage Create()
     {
@@ -91,6 +90,7 @@ public class WndMessage : SceneState
         {
             GameObject go = new GameObject("WndMessage");
             m_instance = go.AddComponent<WndMessage>();
+            m_instance.uiroot = UILoader.CreateUI("gui_messages");
             m_instance.InitGUI();
             m_instance.OnEnter();
         }
