@@ -46,7 +46,7 @@ public abstract class GameTest : IDisposable
     protected void BootSaved(Action<UserData> setup = null)
     {
         Boot();
-        User.userGuide.index = 2;
+        User.userGuide.index = 3;
         if (setup != null)
             setup(User);
         RuntimeData.SaveData();

@@ -38,13 +38,14 @@ namespace UnityEngine.UI
         public bool interactable = true;
         private Graphic m_TargetGraphic;
 
-        // The target graphic; by default the Image on the same object.
+        // The target graphic; by default the Image on the same object, else the first one below it
+        // (Unity's Toggle template targets its child Background).
         public Image image
         {
             get
             {
                 if (m_TargetGraphic == null)
-                    return GetComponent<Image>();
+                    return GetComponent<Image>() ?? GetComponentInChildren<Image>();
                 return m_TargetGraphic as Image;
             }
             set { m_TargetGraphic = value; }
