@@ -49,6 +49,13 @@ public abstract class GameTest : IDisposable
         User.userGuide.index = 3;
         if (setup != null)
             setup(User);
+        // The level-up alerts of the levels reached were read.
+        UserGuide guide = User.userGuide;
+        guide.levelup2 |= User.level >= 2;
+        guide.levelup3 |= User.level >= 3;
+        guide.levelup4 |= User.level >= 4;
+        guide.levelup5 |= User.level >= 5;
+        guide.levelup6 |= User.level >= 6;
         RuntimeData.SaveData();
         Boot();
     }
