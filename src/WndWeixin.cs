@@ -11,8 +11,6 @@ using UnityEngine.UI;
 [AddComponentMenu("Game/States/WndWeixin")]
 public class WndWeixin : SceneState
 {
-    public GameObject panel_main;
-    public Text Text_title;
     public Button Button_close;
     public ScrollRect wnd_news;
     public GridLayoutGroup grid_news;
@@ -23,26 +21,11 @@ public class WndWeixin : SceneState
     private bool m_shown;
     private List<ControlWeixinNews> m_newslist = new List<ControlWeixinNews>();
 
-    public void InitStates()
-    {
-
-    }
-
     public void InitGUI()
     {
         Transform[] tList = this.uiroot.GetComponentsInChildren<Transform>(true);
         foreach (Transform t in tList)
         {
-            if (t.name.CompareTo("panel_main") == 0)
-            {
-                panel_main = t.gameObject;
-            }
-            else
-            if (t.name.CompareTo("Text_title") == 0)
-            {
-                Text_title = t.GetComponent<Text>();
-            }
-            else
             if (t.name.CompareTo("Button_close") == 0)
             {
                 Button_close = t.GetComponent<Button>();
