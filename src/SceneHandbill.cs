@@ -546,6 +546,8 @@ public class SceneHandbill : SceneState {
 				if(RuntimeData.userData.userAd.OnResetHandbillTimes()) {
 					RuntimeData.userData.userAd.NewHandbill();
 					WndHandbillEvent.Create();
+					but_handbillrev.gameObject.SetActive(true);
+					but_handbillrev.image.enabled = false;
 				}
 			}
 		}

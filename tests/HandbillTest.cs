@@ -106,11 +106,23 @@ public class HandbillTest : GameTest
         Assert.True(Visible("ima_handbillrev_hint"));
         Assert.False(Visible("but_restore"));
 
+        // Its image takes the click: the offer's share pays money or popularity and uses the rev-handbill.
+        long money = User.usermain.money, popular = User.usermain.popular;
+        Click("ima_handbillrev_hint");
+        Assert.Equal(0, User.userAd.handbill_count);
+        Click("Button_share");
+        Assert.Contains("Text_title: 获得奖励\n", Screen);
+        Assert.True(User.usermain.money > money || User.usermain.popular > popular);
+        Click("Button_close");
+        Assert.False(Visible("ima_handbillrev_hint"));
+
+        // The event's rev-handbill shows the button at once.
         Click("but_send");
         Assert.Contains("Text_desc: 路人往你手里塞了一张神秘传单！\n", Screen);
-        Assert.Equal(2, User.userAd.handbill_count);
+        Assert.Equal(1, User.userAd.handbill_count);
         Click("Button_close");
         Assert.False(Visible("gui_revhandbill(Clone)"));
+        Assert.True(Visible("ima_handbillrev_hint"));
 
         // The last flyer is out: restore shows while the refill counts down.
         Assert.True(Visible("but_restore"));

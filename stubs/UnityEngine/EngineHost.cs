@@ -94,13 +94,16 @@ namespace UnityEngine
                 Object.DestroyNow(d.Key);
         }
 
-        // The n-th visible object of that name: a Toggle flips, a Button's onClick runs, and the
+        // The n-th visible object of that name, or, as in Unity, its nearest parent with an enabled
+        // Toggle, Button or EventTrigger: a Toggle flips, a Button's onClick runs, and the
         // EventTrigger's PointerClick entries run. False when there is no such object.
         public static bool Click(string name, int n = 0)
         {
             GameObject go = FindVisible(name, n);
             if (go == null)
                 return false;
+            while (go.transform.parent != null && !HandlesClick(go))
+                go = go.transform.parent.gameObject;
             Toggle toggle = go.GetComponent<Toggle>();
             if (toggle != null && toggle.enabled && toggle.interactable)
                 Guard(() => toggle.isOn = !toggle.isOn);
@@ -196,6 +199,16 @@ namespace UnityEngine
             }
             Graphic graphic = go.GetComponent<Graphic>();
             return graphic == null || graphic.enabled;
+        }
+
+        static bool HandlesClick(GameObject go)
+        {
+            foreach (Behaviour b in new Behaviour[] { go.GetComponent<Toggle>(), go.GetComponent<Button>(), go.GetComponent<EventTrigger>() })
+            {
+                if (b != null && b.enabled)
+                    return true;
+            }
+            return false;
         }
 
         static void Trigger(GameObject go, EventTriggerType id)
