@@ -100,6 +100,7 @@ public class Actor2D : MonoBehaviour{
             }
         }
         aniStates.Clear();
+        currentState = string.Empty;
     }
     //更新动画
     public void UpdateAnimation()

@@ -7,8 +7,7 @@ using System.Collections.Generic;
 public class ActorRes : MonoBehaviour
 {
     /// <summary>
-    /// A failed load is cached as null, so the next call sees null and tries Add again with the
-    /// same key, which throws.
+    /// A failed load is cached as null, and the name is not loaded again.
     /// </summary>
     private static Dictionary<string, GameObject> restlist;
     private static Dictionary<string, AudioClip> soundlist;
@@ -20,8 +19,7 @@ public class ActorRes : MonoBehaviour
             restlist = new Dictionary<string, GameObject>();
         }
         GameObject prefab = null;
-        restlist.TryGetValue(actorname, out prefab);
-        if (prefab == null)
+        if (!restlist.TryGetValue(actorname, out prefab))
         {
             prefab = Resources.Load<GameObject>(actorname);
             if (prefab == null)
@@ -41,8 +39,7 @@ public class ActorRes : MonoBehaviour
             soundlist = new Dictionary<string, AudioClip>();
         }
         AudioClip clip = null;
-        soundlist.TryGetValue(clipname, out clip);
-        if (clip == null)
+        if (!soundlist.TryGetValue(clipname, out clip))
         {
             clip = Resources.Load<AudioClip>(clipname);
             if (clip == null)

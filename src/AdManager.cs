@@ -297,7 +297,7 @@ public class AdManager: MonoBehaviour {
         else if (rewardtype == ADStatus.MAIN_REWARD)
         {
             int ret = RuntimeData.GetMoneyFromLevel();
-            if (m_current_video.id == (int) ADType.GDTAD)//App推广减半(3)
+            if (m_current_video != null && m_current_video.id == (int) ADType.GDTAD)//App推广减半(3)
             {
                 // Halved with truncation: 101 becomes 50.
                 ret = (int)(ret/2f);

@@ -166,20 +166,18 @@ public class ControlCompany : MonoBehaviour
 			// and at least at the required level.
 			if (!unlockcompany.unlocked || unlockcompany.level < keys[1])
 				continue;
-			// Each of these effects halves the interval only when its unlock business matches;
-			// with more than one active, the halvings multiply, so two give a quarter of the base
-			// time.
+			// Each of these effects halves the interval of its own business only.
 			if (item.id == 11)
 			{
-				if (unlockcompany.id == 4) reward_time *= 0.5f;
+				if (userCompany.id == 4) reward_time *= 0.5f;
 			}
 			else if (item.id == 13)
 			{
-				if (unlockcompany.id == 5) reward_time *= 0.5f;
+				if (userCompany.id == 5) reward_time *= 0.5f;
 			}
 			else if (item.id == 19)
 			{
-				if (unlockcompany.id == 7) reward_time *= 0.5f;
+				if (userCompany.id == 7) reward_time *= 0.5f;
 			}
 		}
 		long nowTick = GenericHelper.Ticks2Secs(System.DateTime.Now.Ticks);

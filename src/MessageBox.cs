@@ -32,6 +32,7 @@ public class MessageBox : SceneState
 	public static MessageBox Create(string title, string body,System.Action onClose, bool center_txt=false){
 		GameObject container = new GameObject("MessageBox");
 		MessageBox mb=container.AddComponent<MessageBox>();
+		m_instance = mb;
 		mb.title = title;
 		mb.body = body;
 		mb.center_txt = center_txt;

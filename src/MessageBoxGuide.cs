@@ -39,6 +39,7 @@ public class MessageBoxGuide : SceneState
 	public static MessageBoxGuide Create(string title, string body,string foot, int icon, System.Action onClose, bool center_txt=false){
 		GameObject container = new GameObject("MessageBoxGuide");
 		MessageBoxGuide mb=container.AddComponent<MessageBoxGuide>();
+		m_instance = mb;
 		mb.title = title;
 		mb.body = body;
 		mb.foot = foot;

@@ -530,10 +530,9 @@ public class RuntimeData : MonoBehaviour {
         
         
         if (duration < 0) {
-            // cycle is current seconds divided by the refresh time stamp, not the number of missed
-            // intervals, so it usually comes out as 1 while the stamp is later than half the
-            // current time.
-            long cycle = GenericHelper.Ticks2Secs(DateTime.Now.Ticks) / userData.usermain.stock_refresh;
+            // One cycle for the refresh that is due, and one more for each whole interval missed
+            // since then.
+            long cycle = 1 - duration / gameinfo.usermain[0].stock_refresh;
 
             for (; cycle > 0; cycle--) {
                 foreach (UserStock stock in userData.userStocks) {

@@ -108,8 +108,7 @@ public class SceneLocation : SceneState
     {
         SetUIActiv(true);
         InitGUI();
-        // Find returns null when the saved location id has no entry, and the sprite load at the
-        // end of OnEnter would then throw.
+        // Find returns null when the saved location id has no entry; the background is then kept.
         m_location = RuntimeData.gameinfo.location.Find(delegate (GameDB.Location x) { return x.id == RuntimeData.userData.usermain.location; });
 
         // One shared Entry and listener serve every button. Which location was chosen is read from
@@ -137,7 +136,8 @@ public class SceneLocation : SceneState
         this.Button_close.onClick.AddListener(action_forward);
 
         this.txt_title.text = Str.txt_000013;
-        this.image_background.sprite = ResManager.Load<Sprite>(m_location.icon);
+        if (m_location != null)
+            this.image_background.sprite = ResManager.Load<Sprite>(m_location.icon);
     }
     public override void OnUpdate()
     {
@@ -163,8 +163,8 @@ public class SceneLocation : SceneState
         // The id is the number after the last '_' in the selected object's name; for example,
         // "buts_n_3" gives 3. This relies on the EventSystem having selected the clicked button.
         int location_id = GenericHelper.GetValueFromSuffix(be.selectedObject.name, '_');
-        // The choice is written straight into user data before the lookup, so an id with no
-        // matching location is still stored.
+        // An id with no matching location is ignored and not stored.
+        if (!RuntimeData.gameinfo.location.Exists(delegate (GameDB.Location x) { return x.id == location_id; })) return;
         RuntimeData.userData.usermain.location = location_id;
 
         m_location = RuntimeData.gameinfo.location.Find(delegate (GameDB.Location x) { return x.id == RuntimeData.userData.usermain.location; });

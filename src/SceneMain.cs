@@ -294,7 +294,11 @@ public class SceneMain : SceneState
     }
     public override void OnLeave() { 
 
+        // The open panel is left while its widgets still exist; the UI is built again on the
+        // next entry.
+        ChangeState(null);
         if (m_uiroot != null) { Destroy(m_uiroot); }
+        m_res_loaded = false;
 
     }
 

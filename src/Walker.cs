@@ -146,6 +146,7 @@ public class Walker : Actor2D{
         else
         {
             m_status = Status.angery;
+            angery_timer = 3.0f;
         }
         RuntimeData.OnReceiveHandBill(people_config.id);
         PlayAnimation(ani_get);

@@ -111,7 +111,14 @@ public class PanelTest : GameTest
         Assert.Equal(1, shop.level);
         Assert.Contains("txt_money: 900\n", Screen);
 
-        shop.income_timestamp -= 8;
+        // Effect 11 (装修公司 LV4) halves 装修公司's interval, not this one's.
+        User.userCompany[3].unlocked = true;
+        User.userCompany[3].level = 4;
+        User.userCompany[3].income_timestamp = Now + 3600;
+        shop.income_timestamp -= 4;
+        Frames(0.2f);
+        Assert.Contains("txt_money: 900\n", Screen);
+        shop.income_timestamp -= 4;
         Frames(0.2f);
         Assert.Contains("txt_money: 912\n", Screen);
 

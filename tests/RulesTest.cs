@@ -30,7 +30,7 @@ public class RulesTest : GameTest
     }
 
     [Fact]
-    public void StockPricesAreHeldWithinTheTablesBounds()
+    public void StockPricesAreHeldWithinTheTablesBoundsAndMissedRefreshesAreMade()
     {
         BootSaved(u =>
         {
@@ -43,6 +43,13 @@ public class RulesTest : GameTest
         Assert.Equal(50f, User.userStocks[0].today_price);
         Assert.Equal(1f, User.userStocks[1].today_price);
         Assert.Contains("Text_price: 50.00\n", Screen);
+
+        // 20 intervals of 30 s missed: 21 rises while the tip holds, where one rise is at most 10%.
+        User.userStocks[2].today_price = 20f;
+        User.userStocks[2].increase_timer = Now + 3600;
+        User.usermain.stock_refresh = Now - 600;
+        Frames(0.2f);
+        Assert.True(User.userStocks[2].today_price > 22f);
     }
 
     [Fact]
