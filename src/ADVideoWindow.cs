@@ -108,16 +108,16 @@ public class ADVideoWindow : MonoBehaviour {
             Text_desc2.text = string.Format("发送之后，立刻补满传单!");
         }else if (code == 1)
         {
-            int cost = RuntimeData.GetMoneyFromLevel();
+            int money = RuntimeData.GetMoneyFromLevel();
             image_no_money.enabled = true;
             Text_desc.text= "来自10088的提醒：\n对不起，您的软妹币不足，请稍后再试。\n您也可以选择发送一份小传单到您的微信朋友圈，我们会送您一个软妹币红包。";
-            Text_desc2.text = string.Format("发送之后，您可以获得\n{0}软妹币", cost);
+            Text_desc2.text = string.Format("发送之后，您可以获得\n{0}软妹币", money);
         }else if (code == 2)
         {
-            int cost = RuntimeData.GetPopularFromLevel();
+            int popular = RuntimeData.GetPopularFromLevel();
             image_no_renqi.enabled = true;
             Text_desc.text = "来自10088的提醒：\n对不起，您的人气不足，请稍后再试。\n您也可以选择发送一份小传单到您的微信朋友圈，我们会送您一个人气红包。";
-            Text_desc2.text = string.Format("发送之后，您可以获得\n{0}人气", cost);
+            Text_desc2.text = string.Format("发送之后，您可以获得\n{0}人气", popular);
         }
         else if (code == 3)
         {
@@ -134,36 +134,36 @@ public class ADVideoWindow : MonoBehaviour {
                 // Even slots pay money and odd slots pay popularity, and the amounts shown are
                 // taken from the current level.
                 m_reward = ADStatus.MAIN_REWARD;
-                int _cost = RuntimeData.GetMoneyFromLevel();
+                int money = RuntimeData.GetMoneyFromLevel();
                 Text_desc.text = "魔都蔷薇诊所\n老中医坐诊\n专治脑残\n发一份小传单就能获得软妹币红包一个";
-                Text_desc2.text = string.Format("看完之后，您可以获得\n{0}软妹币", _cost);
+                Text_desc2.text = string.Format("看完之后，您可以获得\n{0}软妹币", money);
             }else if((int)value == 1)
             {
                 m_reward = ADStatus.EXTRA_REWARD1;
-                int _cost = RuntimeData.GetPopularFromLevel();
+                int popular = RuntimeData.GetPopularFromLevel();
                 Text_desc.text = "魔都微商联盟 50万微商的选择\n30%加盟微商已经买了法拉利跑车\n50%加盟微商已经日入过万\n还在等什么？发一份小传单就能获得人气红包一个";
-                Text_desc2.text = string.Format("看完之后，您可以获得\n{0}人气", _cost);
+                Text_desc2.text = string.Format("看完之后，您可以获得\n{0}人气", popular);
             }
             else if ((int)value == 2)
             {
                 m_reward = ADStatus.MAIN_REWARD;
-                int _cost = RuntimeData.GetMoneyFromLevel();
+                int money = RuntimeData.GetMoneyFromLevel();
                 Text_desc.text = "38网页游戏平台 诚邀推广大神\n广告无下限 薪资无上限\n上市公司 福利可靠 更有美女相伴\n发一份小传单就能获得软妹币红包一个";
-                Text_desc2.text = string.Format("看完之后，您可以获得\n{0}软妹币", _cost);
+                Text_desc2.text = string.Format("看完之后，您可以获得\n{0}软妹币", money);
             }
             else if ((int)value == 3)
             {
                 m_reward = ADStatus.EXTRA_REWARD1;
-                int _cost = RuntimeData.GetPopularFromLevel();
+                int popular = RuntimeData.GetPopularFromLevel();
                 Text_desc.text = "MNH48 新时代偶像组合等你来加入\n我们力图打造一个能够吸引全世界宅男腐女的团体\n即刻上传照片到萎信公众号 改变你的人生\n发一份小传单就能获得人气红包一个";
-                Text_desc2.text = string.Format("看完之后，您可以获得\n{0}人气", _cost);
+                Text_desc2.text = string.Format("看完之后，您可以获得\n{0}人气", popular);
             }
             else if ((int)value == 4)
             {
                 m_reward = ADStatus.MAIN_REWARD;
-                int _cost = RuntimeData.GetMoneyFromLevel();
+                int money = RuntimeData.GetMoneyFromLevel();
                 Text_desc.text = "饱了吗 等你来加入\n吃不饱？我们来补贴！已经为消费者补贴超过1亿软妹币！\n扫描二维码 下载APP 注册即得100现金红包\n发一份小传单就能获得软妹币红包一个";
-                Text_desc2.text = string.Format("看完之后，您可以获得\n{0}软妹币", _cost);
+                Text_desc2.text = string.Format("看完之后，您可以获得\n{0}软妹币", money);
             }
         }
     }
@@ -220,19 +220,19 @@ public class ADVideoWindow : MonoBehaviour {
         {
             if(m_reward == ADStatus.MAIN_REWARD)
             {
-                int num = RuntimeData.GetMoneyFromLevel();
+                int money = RuntimeData.GetMoneyFromLevel();
                 RuntimeData.userData.userAd.OnRecoverMoney();
-                RuntimeData.UpdateMoney(num);
-                MessageBox.Create("获得奖励", string.Format("获得{0}软妹币！",num), null, true);
+                RuntimeData.UpdateMoney(money);
+                MessageBox.Create("获得奖励", string.Format("获得{0}软妹币！",money), null, true);
                 // OnClose clears the singleton field, but this call runs on the same instance, so
                 // the code after it still has its fields.
                 share.OnClose();
             }else if(m_reward == ADStatus.EXTRA_REWARD1)
             {
-                int num = RuntimeData.GetPopularFromLevel();
+                int popular = RuntimeData.GetPopularFromLevel();
                 RuntimeData.userData.userAd.OnRecoverPopular();
-                RuntimeData.UpdatePopular(num);
-                MessageBox.Create("获得奖励", string.Format("获得{0}人气！",num), null, true);
+                RuntimeData.UpdatePopular(popular);
+                MessageBox.Create("获得奖励", string.Format("获得{0}人气！",popular), null, true);
                 share.OnClose();
             }else if(m_reward == ADStatus.EXTRA_REWARD2)
             {
@@ -243,10 +243,10 @@ public class ADVideoWindow : MonoBehaviour {
                 SceneHandbill.Get.but_restore.gameObject.SetActive(false);
             }else if (m_reward == ADStatus.EXTRA_REWARD3)
             {
-                int left_count = RuntimeData.userData.userAd.OnLookStock();
+                int look_count = RuntimeData.userData.userAd.OnLookStock();
                 // The stock tip appears only once OnLookStock returns 3 or more; otherwise the
                 // data is just saved.
-                if(left_count >= 3)
+                if(look_count >= 3)
                 {
                     UserStock stock = RuntimeData.GenerateSuperStock();
                     GameDB.Stock gs = RuntimeData.gameinfo.stock.Find(x => x.id == stock.id);

@@ -27,15 +27,15 @@ public class Actor2D : MonoBehaviour{
     //基础创建动画数据
     public void CreateAnimation(string aniname,GameObject prefab,bool loop=true)
     {
-        GameObject aniprefab = (GameObject)Object.Instantiate(prefab);
+        GameObject aniobj = (GameObject)Object.Instantiate(prefab);
 
-        aniprefab.transform.parent = m_transform;
-        aniprefab.SetActive(false);
+        aniobj.transform.parent = m_transform;
+        aniobj.SetActive(false);
         if (aniStates == null)
         {
             aniStates = new Dictionary<string, GameObject>();
         }
-        aniStates.Add(aniname,aniprefab);
+        aniStates.Add(aniname,aniobj);
     }
 
     //播放动作

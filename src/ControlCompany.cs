@@ -180,14 +180,14 @@ public class ControlCompany : MonoBehaviour
 				if (userCompany.id == 7) reward_time *= 0.5f;
 			}
 		}
-		long nowTick = GenericHelper.Ticks2Secs(System.DateTime.Now.Ticks);
-		if (nowTick - userCompany.income_timestamp >= reward_time)
+		long now = GenericHelper.Ticks2Secs(System.DateTime.Now.Ticks);
+		if (now - userCompany.income_timestamp >= reward_time)
 		{
 			long reward = RuntimeData.get_company_revenue(companyConfig, userCompany.level);
 			// Whole periods elapsed since the last payout. With reward_time 10 and 25 seconds
 			// elapsed, count is 2.5 and surplus is 5, so 2 payouts are credited.
-			float count = (nowTick - userCompany.income_timestamp) / reward_time;
-			float surplus = (nowTick - userCompany.income_timestamp) % reward_time;
+			float count = (now - userCompany.income_timestamp) / reward_time;
+			float surplus = (now - userCompany.income_timestamp) % reward_time;
 			RuntimeData.UpdateMoney(reward * (int)count);
 			// Moving the timestamp back by the surplus keeps the partial period: in the 25-second
 			// example the bar restarts half full instead of empty, so time is never lost between
@@ -227,8 +227,8 @@ public class ControlCompany : MonoBehaviour
 		if (RuntimeData.userData.usermain.money < RuntimeData.get_upgrade_company_price(companyConfig, userCompany))
 		{
 			//看视频获得
-			long millist = GenericHelper.Ticks2Secs(System.DateTime.Now.Ticks);
-			if (millist < RuntimeData.userData.userAd.money_timestamp)
+			long now = GenericHelper.Ticks2Secs(System.DateTime.Now.Ticks);
+			if (now < RuntimeData.userData.userAd.money_timestamp)
 			{
 				MessageBox.Create("实业", "没有足够的软妹币!", null, true);
 			}

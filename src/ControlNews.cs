@@ -98,9 +98,9 @@ public class ControlNews : MonoBehaviour
         // empty news table would throw on indexing.
         if (newpending.Count == 0)
         {
-            foreach (GameDB.News stock in RuntimeData.gameinfo.news)
+            foreach (GameDB.News item in RuntimeData.gameinfo.news)
             {
-                newpending.Add(stock);
+                newpending.Add(item);
             }
         }
         

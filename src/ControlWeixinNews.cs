@@ -157,9 +157,9 @@ public class ControlWeixinNews : MonoBehaviour
 	/// </summary>
 	public static ControlWeixinNews Attach(GameObject go)
 	{
-		ControlWeixinNews _this=go.AddComponent<ControlWeixinNews>();
-		_this.InitGUI();
-		return _this;
+		ControlWeixinNews control=go.AddComponent<ControlWeixinNews>();
+		control.InitGUI();
+		return control;
 	}
 
 	/// <summary>

@@ -89,8 +89,8 @@ public class RuntimeData : MonoBehaviour {
 
         //for debug
         if (m_debug_skill &&Application.isEditor) {
-            foreach (UserTrick skill in userData.trickDataList) {
-                skill.unlocked = true;
+            foreach (UserTrick trick in userData.trickDataList) {
+                trick.unlocked = true;
             }
 
             UpdateTrainingEffect();
@@ -410,35 +410,35 @@ public class RuntimeData : MonoBehaviour {
     public static double get_popular_per_handbill2() {
         double popular_per_handbill = 0;
 
-        UserDormData dorm2 = userData.dormDataList.Find(x => {
+        UserDormData dorm = userData.dormDataList.Find(x => {
             return x.id == 1;
         });
 
 
-        GameDB.Dorm dormConfig22 = gameinfo.dorm.Find(x => {
+        GameDB.Dorm dormConfig = gameinfo.dorm.Find(x => {
             return x.id == 1;
         });
 
-        popular_per_handbill = GenericHelper.GetMulValue(dormConfig22.popular, dormConfig22.popular_mul, dorm2.level);
+        popular_per_handbill = GenericHelper.GetMulValue(dormConfig.popular, dormConfig.popular_mul, dorm.level);
 
         return popular_per_handbill; 
     }
 
     public static double get_popular_from_dorm(int dormid) {
-        double popular_per_handbill = 0;
+        double popular = 0;
 
-        UserDormData dorm2 = userData.dormDataList.Find(x => {
+        UserDormData dorm = userData.dormDataList.Find(x => {
             return x.id == dormid;
         });
 
 
-        GameDB.Dorm dormConfig22 = gameinfo.dorm.Find(x => {
+        GameDB.Dorm dormConfig = gameinfo.dorm.Find(x => {
             return x.id == dormid;
         });
 
-        popular_per_handbill = GenericHelper.GetMulValue(dormConfig22.popular, dormConfig22.popular_mul, dorm2.level);
+        popular = GenericHelper.GetMulValue(dormConfig.popular, dormConfig.popular_mul, dorm.level);
 
-        return popular_per_handbill; 
+        return popular; 
     }
 
 

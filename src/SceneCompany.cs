@@ -216,9 +216,9 @@ public class SceneCompany : SceneState
         }
 
         int totalnum = 0;
-        foreach (UserCompany uid in RuntimeData.userData.userCompany)
+        foreach (UserCompany uc in RuntimeData.userData.userCompany)
         {
-            if (uid.unlocked == true)
+            if (uc.unlocked == true)
             {
                 totalnum += 1;
             }

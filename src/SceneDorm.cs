@@ -108,16 +108,16 @@ public class SceneDorm : SceneState
 
     void OnTaskStart(ControlDorm cd)
     {
-        int sum1 = 0;
+        int processing = 0;
         foreach (UserDormData udd in RuntimeData.userData.dormDataList)
         {
             if (udd.status == DataStatus.PROCESSING)
             {
-                sum1++;
+                processing++;
             }
         }
 
-        int sum2 = 0;
+        int unlocked = 0;
         foreach(UserDormData udd in RuntimeData.userData.dormDataList)
         {
 			// User entries whose id has no game definition are logged and left out of the unlocked
@@ -134,11 +134,11 @@ public class SceneDorm : SceneState
 			UserDormData uu = RuntimeData.userData.dormDataList.Find(x => x.id == datas[0]);
             if (uu == null || uu.level >= datas[1])
             {
-                sum2++;
+                unlocked++;
             }
         }
 
-        txt_hint.text = string.Format(Str.txt_000012, sum1, sum2);
+        txt_hint.text = string.Format(Str.txt_000012, processing, unlocked);
     }
 
     /// <summary>

@@ -242,7 +242,7 @@ public class SceneHandbill : SceneState {
 		entry.callback.AddListener(act_notsend);
 		entry2.callback.AddListener(act_cnotsend);
 
-		Image_warningbar_value.fillAmount = (float)RuntimeData.userData.exp / (float)GetNextUserLevel();
+		Image_warningbar_value.fillAmount = (float)RuntimeData.userData.exp / (float)GetNextLevelExp();
 		Image_warningbar.gameObject.SetActive(false);
 		Image_warningbar.gameObject.SetActive(false);
 		RecaulatePoepleList();
@@ -274,7 +274,7 @@ public class SceneHandbill : SceneState {
 
 	void UpdateEXP() {
 		Text_lv.text = string.Format("{0}", RuntimeData.userData.level);
-		Text_exp.text = string.Format("{0}/{1}", RuntimeData.userData.exp, GetNextUserLevel());
+		Text_exp.text = string.Format("{0}/{1}", RuntimeData.userData.exp, GetNextLevelExp());
 		// At level 16 or above the level number is hidden and the max badge is shown instead.
 		if(RuntimeData.userData.level >= 16) {
 			Text_lv.text = string.Empty;
@@ -287,7 +287,7 @@ public class SceneHandbill : SceneState {
 	/// bar. When get_next_level returns the current level (the cap), the current exp is returned,
 	/// so the bar shows full.
 	/// </summary>
-	int GetNextUserLevel() {
+	int GetNextLevelExp() {
 		int next = RuntimeData.userData.get_next_level();
 		if(RuntimeData.userData.level == next) {
 			return RuntimeData.userData.exp;
@@ -442,7 +442,7 @@ public class SceneHandbill : SceneState {
 			}
 		}
 
-		// m_next_user_exp starts at 1 and is only refreshed by GetNextUserLevel, so this ratio
+		// m_next_user_exp starts at 1 and is only refreshed by GetNextLevelExp, so this ratio
 		// depends on that having been called. It is clamped because exp can pass the target before
 		// the level changes.
 		float percent = (float)RuntimeData.userData.exp / (float)m_next_user_exp;
@@ -454,7 +454,7 @@ public class SceneHandbill : SceneState {
 		// next_exp is not used. The call is made so that m_next_user_exp is refreshed for the new
 		// level.
 		if(old_lv != new_lv) {
-			int next_exp = GetNextUserLevel();
+			int next_exp = GetNextLevelExp();
 			RecaulatePoepleList();
 		}
 			
@@ -462,9 +462,9 @@ public class SceneHandbill : SceneState {
 		// once the stamp has passed. Periodic saves happen only while flyers remain, every 10
 		// seconds.
 		if(RuntimeData.userData.usermain.handbill <= 0) { //check next handbill ready
-			long ticks = RuntimeData.userData.userHandbillStamp - GenericHelper.Ticks2Secs(DateTime.Now.Ticks);
-			if(ticks > 0) {
-				string remain = GenericHelper.GetFormatTime(ticks, false);
+			long secs = RuntimeData.userData.userHandbillStamp - GenericHelper.Ticks2Secs(DateTime.Now.Ticks);
+			if(secs > 0) {
+				string remain = GenericHelper.GetFormatTime(secs, false);
 				txt_remain.text = string.Format("剩余 {0}", remain);
 			}
 			UpdateHandbillCount();
@@ -512,8 +512,8 @@ public class SceneHandbill : SceneState {
 		else {
 			// userHandbillStamp is compared in seconds with the current clock converted to
 			// seconds. A value of zero or less means the refill time has arrived.
-			long ticks = RuntimeData.userData.userHandbillStamp - GenericHelper.Ticks2Secs(DateTime.Now.Ticks);
-			if(ticks <= 0) {
+			long secs = RuntimeData.userData.userHandbillStamp - GenericHelper.Ticks2Secs(DateTime.Now.Ticks);
+			if(secs <= 0) {
 				Image_remain.enabled = false;
 				RuntimeData.OnHandbillRecover();
 				txt_remain.text = string.Format("剩余{0}张", RuntimeData.userData.usermain.handbill);
@@ -522,7 +522,7 @@ public class SceneHandbill : SceneState {
 			else {
 				Image_remain.enabled = true;
 				but_restore.gameObject.SetActive(true);
-				string remain = GenericHelper.GetFormatTime(ticks, false);
+				string remain = GenericHelper.GetFormatTime(secs, false);
 				txt_remain.text = string.Format("{0}", remain);
 			}
 		}

@@ -114,9 +114,9 @@ public class SceneLocation : SceneState
         // One shared Entry and listener serve every button. Which location was chosen is read from
         // the event, not from the button the entry is attached to.
         UnityEngine.Events.UnityAction<BaseEventData> trigger = new UnityEngine.Events.UnityAction<BaseEventData>(OnButChangeLocation);
-        EventTrigger.Entry entryDrag = new EventTrigger.Entry();
-        entryDrag.eventID = EventTriggerType.PointerClick;
-        entryDrag.callback.AddListener(trigger);
+        EventTrigger.Entry entryClick = new EventTrigger.Entry();
+        entryClick.eventID = EventTriggerType.PointerClick;
+        entryClick.callback.AddListener(trigger);
 
         for (int i=0;i<this.buts_n_list.Count;i++)
         {
@@ -126,7 +126,7 @@ public class SceneLocation : SceneState
             trig = this.buts_n_list[i].gameObject.AddComponent<EventTrigger>();
             // The entry list is replaced so the new trigger holds only the shared click entry.
             trig.triggers = new List<EventTrigger.Entry>();
-            trig.triggers.Add(entryDrag);
+            trig.triggers.Add(entryClick);
         }
 
         UnityEngine.Events.UnityAction action_forward = new UnityEngine.Events.UnityAction(OnForward);

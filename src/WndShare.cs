@@ -129,8 +129,8 @@ public class WndShare : SceneState
     {
         if (m_instance == null)
         {
-            GameObject newGO2 = new GameObject ("ShareManager");
-            m_instance = newGO2.AddComponent<WndShare>();
+            GameObject go = new GameObject ("ShareManager");
+            m_instance = go.AddComponent<WndShare>();
 
             m_instance.uiroot = UILoader.CreateUI ("gui_share");
             m_instance.InitGUI ();

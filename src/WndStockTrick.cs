@@ -129,8 +129,8 @@ public class WndStockTrick : SceneState
     {
         if (m_instance == null)
         {
-            GameObject newGO2 = new GameObject ("WndStockTrick");
-            m_instance = newGO2.AddComponent<WndStockTrick>();
+            GameObject go = new GameObject ("WndStockTrick");
+            m_instance = go.AddComponent<WndStockTrick>();
 
             m_instance.uiroot = UILoader.CreateUI ("gui_stocktrick");
             m_instance.InitGUI ();
