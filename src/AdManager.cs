@@ -188,10 +188,9 @@ public class AdManager: MonoBehaviour {
         m_ad_index = 1;
         m_showAdCallback = adcallback;        
         m_reward = rewardtype;
-        ADStatus ads = ADStatus.NO_INTERNET;
         if (!CheckInternet())
         {
-            OnVideoResult(ads, rewardtype, extra_info); return;
+            OnVideoResult(ADStatus.NO_INTERNET, rewardtype, extra_info); return;
         }
         else
         {
@@ -391,10 +390,8 @@ public class AdManager: MonoBehaviour {
 		print("OnAdClosed event received.");
 		WndLoading.DestroyMe ();
 
-		ADStatus ads = ADStatus.NO_REWARD;
-
 		// Closing the interstitial is reported as NO_REWARD, and then the next ad is requested.
-		OnVideoResult (ads, this.m_reward);
+		OnVideoResult (ADStatus.NO_REWARD, this.m_reward);
 
 		AdRequest request = new AdRequest.Builder ().Build ();
 		interstitial.LoadAd(request);

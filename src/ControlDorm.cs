@@ -83,8 +83,7 @@ public class ControlDorm : MonoBehaviour {
 				but_upgrade = obj.GetComponent<Button>();
             	// Hooked once here, so Init must run only once per object or the upgrade click
             	// fires more than once.
-            	UnityEngine.Events.UnityAction call = OnStartTaskCallback;
-            	but_upgrade.onClick.AddListener(call);
+            	but_upgrade.onClick.AddListener(OnStartTaskCallback);
 			}
 			if(obj.name.CompareTo("txt_lv") == 0)
 			{

@@ -167,9 +167,7 @@ public class ControlJob : MonoBehaviour
 	}
 	
 	public static int GetPay(GameDB.Job jobconfig, int level) {
-		int payment = (int)GenericHelper.GetMulValue(jobconfig.pay, jobconfig.pay_mul, level);
-
-		return (int)payment;
+		return (int)GenericHelper.GetMulValue(jobconfig.pay, jobconfig.pay_mul, level);
 	}
 	void UpdateTime()
 	{

@@ -81,8 +81,7 @@ public class MessageBox : SceneState
 		uiroot.GetComponentInChildren<Animator>().transform.localScale = new Vector3(0f, 0f, 0f);
 		InitGUI ();
 
-		UnityAction tempOperationAction = new UnityAction(CloseWindow);
-		Button_close.onClick.AddListener(tempOperationAction);
+		Button_close.onClick.AddListener(CloseWindow);
 
 		Text_title.text = title;
 		if(center_txt){

@@ -107,8 +107,7 @@ public class MessageBoxGuide : SceneState
 
 		InitGUI ();
 
-		UnityAction tempOperationAction = new UnityAction(CloseWindow);
-		Button_close.onClick.AddListener(tempOperationAction);
+		Button_close.onClick.AddListener(CloseWindow);
 		// Centring applies to both the body and the footer.
 		if(center_txt){
 			Text_desc.alignment = TextAnchor.MiddleCenter;

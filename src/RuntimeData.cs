@@ -316,7 +316,7 @@ public class RuntimeData : MonoBehaviour {
             Directory.CreateDirectory(save_path);
         }
         save_path = Path.Combine(save_path, filename) + ".dat";
-        string raw = ProtoWorker.DumpJson(obj as object);
+        string raw = ProtoWorker.DumpJson(obj);
         string str_salt = "sdfdf0923471213ksdfhasoirg" + SystemInfo.deviceUniqueIdentifier;
 
         string str_code = HashHelper.MD5(raw, str_salt);

@@ -213,8 +213,7 @@ public class SceneHandbill : SceneState {
 
 		m_userLocation = RuntimeData.userData.userLocation.Find(x => x.id == RuntimeData.userData.usermain.location);
 		but_chlocation.gameObject.SetActive(false);
-		UnityAction act_send = new UnityAction(OnButSend);
-		but_send.onClick.AddListener(act_send);
+		but_send.onClick.AddListener(OnButSend);
 		UpdateHandbillCount();
 		AutoScrollRect.SetButtonAction(but_restore	, this.OnRestore);
 		but_restore.gameObject.SetActive(false);
@@ -222,9 +221,6 @@ public class SceneHandbill : SceneState {
 			Image_weixin_hint.gameObject.SetActive(true);
 		else
 			Image_weixin_hint.gameObject.SetActive(false);
-
-		UnityAction<BaseEventData> act_notsend = new UnityAction<BaseEventData>(OnButNotSend);
-		UnityAction<BaseEventData> act_cnotsend = new UnityAction<BaseEventData>(OnButCancelNotSend);
 
 		EventTrigger.Entry entry= new EventTrigger.Entry();
 		EventTrigger.Entry entry2 = new EventTrigger.Entry();
@@ -239,11 +235,10 @@ public class SceneHandbill : SceneState {
 		trigger.triggers = new List<EventTrigger.Entry>();
 		trigger.triggers.Add(entry);
 		trigger.triggers.Add(entry2);
-		entry.callback.AddListener(act_notsend);
-		entry2.callback.AddListener(act_cnotsend);
+		entry.callback.AddListener(OnButNotSend);
+		entry2.callback.AddListener(OnButCancelNotSend);
 
 		Image_warningbar_value.fillAmount = (float)RuntimeData.userData.exp / (float)GetNextLevelExp();
-		Image_warningbar.gameObject.SetActive(false);
 		Image_warningbar.gameObject.SetActive(false);
 		RecaulatePoepleList();
 
@@ -451,10 +446,9 @@ public class SceneHandbill : SceneState {
 		}
 		Image_warningbar_value.fillAmount = percent;
 		int new_lv = RuntimeData.userData.level;
-		// next_exp is not used. The call is made so that m_next_user_exp is refreshed for the new
-		// level.
+		// The call refreshes m_next_user_exp for the new level.
 		if(old_lv != new_lv) {
-			int next_exp = GetNextLevelExp();
+			GetNextLevelExp();
 			RecaulatePoepleList();
 		}
 			
@@ -734,8 +728,7 @@ public class SceneHandbill : SceneState {
 			Walker w = Walker.Create(guy);
 			w.transform.position = walker_spawn;
 			actor_list.Add(w);
-			float effect = 1f;
-			spawn_interval = UnityEngine.Random.value*effect;
+			spawn_interval = UnityEngine.Random.value;
 		}
 	}
 

@@ -113,10 +113,9 @@ public class SceneLocation : SceneState
 
         // One shared Entry and listener serve every button. Which location was chosen is read from
         // the event, not from the button the entry is attached to.
-        UnityEngine.Events.UnityAction<BaseEventData> trigger = new UnityEngine.Events.UnityAction<BaseEventData>(OnButChangeLocation);
         EventTrigger.Entry entryClick = new EventTrigger.Entry();
         entryClick.eventID = EventTriggerType.PointerClick;
-        entryClick.callback.AddListener(trigger);
+        entryClick.callback.AddListener(OnButChangeLocation);
 
         for (int i=0;i<this.buts_n_list.Count;i++)
         {

@@ -384,18 +384,12 @@ public class SceneMain : SceneState
     public void CreateUI()
     {
     	InitGUI();
-    	UnityEngine.Events.UnityAction action_bill = new UnityEngine.Events.UnityAction(OnSceneBill);
-        this.but_bill.onClick.AddListener(action_bill);
-    	UnityEngine.Events.UnityAction action_dorm = new UnityEngine.Events.UnityAction(OnSceneDorm);
-        this.but_dorm.onClick.AddListener(action_dorm);
-    	UnityEngine.Events.UnityAction action_training = new UnityEngine.Events.UnityAction(OnSceneTraining);
-        this.but_training.onClick.AddListener(action_training);
-    	UnityEngine.Events.UnityAction action_job = new UnityEngine.Events.UnityAction(OnSceneJob);
-        this.but_job.onClick.AddListener(action_job);
-    	UnityEngine.Events.UnityAction action_stock = new UnityEngine.Events.UnityAction(OnSceneStock);
-        this.but_stock.onClick.AddListener(action_stock);
-    	UnityEngine.Events.UnityAction action_company = new UnityEngine.Events.UnityAction(OnSceneCompany);
-        this.but_company.onClick.AddListener(action_company);
+        this.but_bill.onClick.AddListener(OnSceneBill);
+        this.but_dorm.onClick.AddListener(OnSceneDorm);
+        this.but_training.onClick.AddListener(OnSceneTraining);
+        this.but_job.onClick.AddListener(OnSceneJob);
+        this.but_stock.onClick.AddListener(OnSceneStock);
+        this.but_company.onClick.AddListener(OnSceneCompany);
 
         AutoScrollRect.SetButtonAction(but_gallery, OnGallery);
         AutoScrollRect.SetButtonAction(but_shop, OnShopping);

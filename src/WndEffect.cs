@@ -148,8 +148,7 @@ public class WndEffect : SceneState
             this.m_uiroot = GenericHelper.AddChild(this.transform, prefab , false);
             InitGUI();
 
-            UnityEngine.Events.UnityAction a = new UnityEngine.Events.UnityAction(OnClose);
-            Button_close.onClick.AddListener(a);
+            Button_close.onClick.AddListener(OnClose);
         }
 
         Text_title.text = m_company.name;

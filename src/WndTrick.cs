@@ -25,8 +25,7 @@ public class WndTrick : MonoBehaviour
                 Image_icon = child.GetComponent<Image> ();
             } else if (child.name.CompareTo ("Button_close") == 0) {
                 Button_close = child.GetComponent<Button> ();
-                UnityEngine.Events.UnityAction ua = Hide;
-                Button_close.onClick.AddListener (ua);
+                Button_close.onClick.AddListener (Hide);
             } else if (child.name.CompareTo ("Text_desc1") == 0) {
                 Text_desc1 = child.GetComponent<Text> ();
             } else if (child.name.CompareTo ("Text_desc2") == 0) {
