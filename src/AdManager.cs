@@ -121,7 +121,7 @@ public class AdManager: MonoBehaviour {
     /// </summary>
     private void OnBanner(string msg)
     {
-        if (msg.CompareTo("ok") == 0)
+        if (msg.CompareTo(ADCode.ok) == 0)
         {
             m_banner_checking = true;
         }
@@ -148,7 +148,7 @@ public class AdManager: MonoBehaviour {
     /// </summary>
     public void OnShare(string msg)
     {
-        if (msg.CompareTo("ok") == 0)
+        if (msg.CompareTo(ADCode.ok) == 0)
         {
             m_share_callback(true);
         }
@@ -248,12 +248,12 @@ public class AdManager: MonoBehaviour {
     /// </summary>
     private void OnCheckVideo(string msg)
     {
-        if (msg.CompareTo("have") == 0)
+        if (msg.CompareTo(ADCode.have) == 0)
         {
             //广告可用
             m_current_video.Process();
         }
-        else if(msg.CompareTo("novideo") == 0)
+        else if(msg.CompareTo(ADCode.novideo) == 0)
         {
             //这个广告不可用
             CheckVideoAvailable();
@@ -271,9 +271,9 @@ public class AdManager: MonoBehaviour {
         // Any message other than "fail" is treated as a success.
         ADStatus ret = ADStatus.MAIN_REWARD;
 
-		if (msg.CompareTo ("ok") == 0) {
+		if (msg.CompareTo (ADCode.ok) == 0) {
 			ret = ADStatus.MAIN_REWARD;
-		} else if (msg.CompareTo ("fail") == 0) {
+		} else if (msg.CompareTo (ADCode.fail) == 0) {
 			ret = ADStatus.FAILED;
 		}
 

@@ -382,9 +382,9 @@ public class SceneHandbill : SceneState {
 				index = total -1;
 			}
 			int next_guy_id = people_list[index];
-			// During a rush a drawn id 7 is swapped for id 6. The swap happens after the weighted
-			// draw, so id 7's weight is added to id 6 for as long as the rush lasts.
-			if(traffic_duration > 0 && next_guy_id == 7) {
+			// During a rush a drawn heiche is swapped for id 6. The swap happens after the weighted
+			// draw, so the heiche's weight is added to id 6 for as long as the rush lasts.
+			if(traffic_duration > 0 && next_guy_id == Walker.heiche_id) {
 				next_guy_id = 6;
 			}
 			GameDB.People guy = RuntimeData.gameinfo.people.Find(x => x.id == next_guy_id);

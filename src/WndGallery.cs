@@ -378,8 +378,8 @@ public class WndGallery : SceneState
         m_current_actor = GenericHelper.AddChild(go_point.transform.parent, actorObj);
         m_current_actor.transform.position = go_point.transform.position;
                 
-        // Ids 7 and 2 use a smaller scale than the anchor; every other id matches it exactly.
-        if (select_id == 7)
+        // The heiche and id 2 use a smaller scale than the anchor; every other id matches it exactly.
+        if (select_id == Walker.heiche_id)
         {
             // Iris 有点大
             m_current_actor.transform.Translate(0, 0, 0);
