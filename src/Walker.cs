@@ -38,8 +38,7 @@ public class Walker : Actor2D{
 
     protected Status m_status = Status.walk;
     /// <summary>
-    /// Set only once, at field initialisation, so after the first angry spell later ones end on the
-    /// very next frame.
+    /// Set to 3 s at each angry spell (Play_get) and counted down in the angry state.
     /// </summary>
     protected float angery_timer = 3.0f;  //当各种原因，获取传单失败时翻脸计时器
     private bool is_show_car = true;

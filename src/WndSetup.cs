@@ -84,7 +84,7 @@ public class WndSetup : SceneState
         Toggle_music.isOn = RuntimeData.userData.usersettings.use_music;
         Toggle_sound.isOn = RuntimeData.userData.usersettings.use_sound;
 
-        // Applies the saved state directly once, since the listeners above could not fire.
+        // Applies the saved state directly once, since no listener is attached yet.
         OnMusicOnOff(Toggle_music.isOn);
         OnSoundOnOff(Toggle_sound.isOn);
 
