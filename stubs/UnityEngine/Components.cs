@@ -102,7 +102,7 @@ namespace UnityEngine
         public void SetParent(Transform p)
         {
             GameObject go = gameObject;
-            bool was = go.activeInHierarchy;
+            bool wasActive = go.activeInHierarchy;
             Vector3 world = position;
             DetachFromParent();
             if ((object)p == null)
@@ -115,7 +115,7 @@ namespace UnityEngine
                 p.m_children.Add(this);
             }
             position = world;
-            if (!was && go.activeInHierarchy)
+            if (!wasActive && go.activeInHierarchy)
                 EngineHost.OnActivated(go);
         }
 
@@ -182,7 +182,6 @@ namespace UnityEngine
         public bool loop;
         public int shortNameHash;
         public float normalizedTime;
-        public float length;
     }
 
     // One state: its clip's loop flag and length come from the prefab. normalizedTime runs by
@@ -202,7 +201,6 @@ namespace UnityEngine
             info.loop = loop;
             info.shortNameHash = m_stateHash;
             info.normalizedTime = m_normalizedTime;
-            info.length = length;
             return info;
         }
 
@@ -267,11 +265,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
         [NoCopy] private bool m_playing;
-        [NoCopy] private bool m_paused;
         [NoCopy] private float m_start;
-        [NoCopy] private float m_pausedAt;
         [NoCopy] private List<float> m_oneShotEnds = new List<float>();
 
         public bool isPlaying
@@ -280,7 +275,7 @@ namespace UnityEngine
             {
                 if (m_oneShotEnds.Exists(e => Time.time < e))
                     return true;
-                if (!m_playing || m_paused || (object)clip == null)
+                if (!m_playing || (object)clip == null)
                     return false;
                 return loop || Time.time < m_start + clip.length;
             }
@@ -294,7 +289,6 @@ namespace UnityEngine
         public void PlayDelayed(float delay)
         {
             m_playing = true;
-            m_paused = false;
             m_start = Time.time + delay;
         }
 
@@ -307,24 +301,7 @@ namespace UnityEngine
         public void Stop()
         {
             m_playing = false;
-            m_paused = false;
             m_oneShotEnds.Clear();
-        }
-
-        public void Pause()
-        {
-            if (!m_playing || m_paused)
-                return;
-            m_paused = true;
-            m_pausedAt = Time.time;
-        }
-
-        public void UnPause()
-        {
-            if (!m_paused)
-                return;
-            m_paused = false;
-            m_start += Time.time - m_pausedAt;
         }
     }
 }

@@ -117,11 +117,6 @@ namespace UnityEngine
     {
         public int value;
 
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.value;
-        }
-
         public static implicit operator LayerMask(int intVal)
         {
             LayerMask m;

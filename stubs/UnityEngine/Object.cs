@@ -186,9 +186,9 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
-            bool was = activeInHierarchy;
+            bool wasActive = activeInHierarchy;
             m_activeSelf = value;
-            if (!was && activeInHierarchy)
+            if (!wasActive && activeInHierarchy)
                 EngineHost.OnActivated(this);
         }
 

@@ -36,19 +36,12 @@ namespace UnityEngine.UI
     public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
-        private Graphic m_TargetGraphic;
 
-        // The target graphic; by default the Image on the same object, else the first one below it
-        // (Unity's Toggle template targets its child Background).
+        // The target graphic: the Image on the same object, else the first one below it (Unity's
+        // Toggle template targets its child Background).
         public Image image
         {
-            get
-            {
-                if (m_TargetGraphic == null)
-                    return GetComponent<Image>() ?? GetComponentInChildren<Image>();
-                return m_TargetGraphic as Image;
-            }
-            set { m_TargetGraphic = value; }
+            get { return GetComponent<Image>() ?? GetComponentInChildren<Image>(); }
         }
     }
 
@@ -63,7 +56,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get { return m_OnClick; }
-            set { m_OnClick = value; }
         }
     }
 
