@@ -41,7 +41,7 @@ public class PanelTest : GameTest
     [Fact]
     public void JobShortOfPopularityOffersItsRewardUnlessTakenToday()
     {
-        // A money reward was taken today: it does not hold back the popularity offer (#8.3).
+        // A money reward was taken today: it does not hold back the popularity offer.
         BootSaved(u => { u.level = 3; u.userAd.money_timestamp = Now + 86400; });
         Click("but_job");
         Click("but_upgrade");

@@ -10,7 +10,7 @@ public class RulesTest : GameTest
         Boot();
         GameDB.Company stall = RuntimeData.gameinfo.company[0]; // reward 5 ×1.3, price 50 ×1.5
         UserCompany owned = User.userCompany[0];
-        Assert.Equal(5 + 6 + 8, RuntimeData.get_company_revenue(stall, 3)); // each level's value (#8.5)
+        Assert.Equal(5 + 6 + 8, RuntimeData.get_company_revenue(stall, 3)); // each level's value
         foreach (UserTrick t in User.trickDataList)
             t.unlocked = t.id >= 16 && t.id <= 18;
         Assert.Equal(24, RuntimeData.get_company_revenue(stall, 3)); // +10% three times: 20, 22, 24
@@ -39,7 +39,7 @@ public class RulesTest : GameTest
             u.userStocks[1].today_price = 0.5f; // bounds 1..40
             u.usermain.stock_refresh = Now - 1;
         });
-        Click("but_stock"); // a move of up to 10% either way (#8.4)
+        Click("but_stock"); // a move of up to 10% either way
         Assert.Equal(50f, User.userStocks[0].today_price);
         Assert.Equal(1f, User.userStocks[1].today_price);
         Assert.Contains("Text_price: 50.00\n", Screen);
