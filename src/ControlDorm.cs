@@ -132,7 +132,7 @@ public class ControlDorm : MonoBehaviour {
 		}
 		// Truncated toward zero, so a product under one second becomes 0. A zero duration makes
 		// the tick ratio in UpdateTime divide by zero.
-		return (long)(tsecend);
+		return (long)tsecend;
 	}
 
 	/// <summary>
@@ -141,7 +141,7 @@ public class ControlDorm : MonoBehaviour {
 	/// </summary>
 	public static int GetPopular(GameDB.Dorm act, UserDormData dorm, int level) {
 		double g = Math.Pow(act.popular_mul, level - 1);
-		return (int)((g * act.popular));
+		return (int)(g * act.popular);
 	}
 	
 	void UpdateTime()
@@ -150,7 +150,7 @@ public class ControlDorm : MonoBehaviour {
 		{
 			// Elapsed share of the task, comparing now against the start timestamp in ticks. It is
 			// recomputed every frame, so tricks unlocked mid-task change the bar at once.
-			double ratio = (double)((DateTime.Now.Ticks - GenericHelper.Secs2Ticks(dormdata.timestamp)))/(double)GenericHelper.Secs2Ticks(this.GetProcessingSeconds());
+			double ratio = (double)(DateTime.Now.Ticks - GenericHelper.Secs2Ticks(dormdata.timestamp))/(double)GenericHelper.Secs2Ticks(this.GetProcessingSeconds());
 			if(ratio > 1.0)
 			{
 				// DormTaskFinish is expected to clear PROCESSING; otherwise this branch and

@@ -173,7 +173,7 @@ public class ControlJob : MonoBehaviour
 	{
 		if(jobData.status == DataStatus.PROCESSING)
 		{
-			double ratio = (double)((DateTime.Now.Ticks - GenericHelper.Secs2Ticks(jobData.timestamp)))/(double)GenericHelper.Secs2Ticks(this.GetProcessingSeconds());
+			double ratio = (double)(DateTime.Now.Ticks - GenericHelper.Secs2Ticks(jobData.timestamp))/(double)GenericHelper.Secs2Ticks(this.GetProcessingSeconds());
 			if(ratio > 1.0)
 			{
 				// Status is set to IDLE before OnEndJob so the row cannot finish twice even if the

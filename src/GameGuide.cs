@@ -94,16 +94,16 @@ public class GameGuide : MonoBehaviour
 		return true;
 	}
 
-	bool soundplayed1=false;
+	bool soundplayed=false;
 
 	void OnUpdateStage0(){
 		// The announcer clip is delayed by the length of the train clip so the two sounds play one
 		// after the other.
-		if (!soundplayed1) {
+		if (!soundplayed) {
 			UnityEngine.AudioClip radioClip = ActorRes.LoadClip ("se_train_coming");
 			SoundPlayer2D.Get.PlayOnce (radioClip, 0.1f);
 			SoundPlayer2D.Get.PlayOnce (ActorRes.LoadClip ("se_announcer"), radioClip.length);
-			soundplayed1 = true;
+			soundplayed = true;
 		}
 		if (RuntimeData.userData.userGuide.step == 0) {
 			m_speakTimer -= Time.deltaTime;

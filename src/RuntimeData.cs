@@ -221,9 +221,8 @@ public class RuntimeData : MonoBehaviour {
         // Jobs whose two skill requirements are at most level 1 are unlocked from the start, since
         // every skill starts at level 1. job_t is null if a job id is missing from the table, and
         // then this throws.
-        Job job_t = null;
         foreach (UserJobData userJob in userData.jobDataList) {
-            job_t = gameinfo.job.Find(x =>
+            Job job_t = gameinfo.job.Find(x =>
             {
                 return x.id == userJob.id;
             });
@@ -1134,13 +1133,12 @@ public class RuntimeData : MonoBehaviour {
     }
 
     static void UpdateTrainingEffect() {
-        Job job_tcfg = null;
         foreach (UserJobData userJob in userData.jobDataList) {
             if (userJob.unlocked) {
                 continue;
             }
 
-            job_tcfg = gameinfo.job.Find(x => {
+            Job job_tcfg = gameinfo.job.Find(x => {
                 return x.id == userJob.id;
             });
             int[] unlock_skill1 = GenericHelper.GetKeyValue(job_tcfg.skill1_level);

@@ -119,10 +119,9 @@ public class SceneLocation : SceneState
 
         for (int i=0;i<this.buts_n_list.Count;i++)
         {
-            EventTrigger trig = null;
             // A fresh EventTrigger is added on each entry and OnLeave destroys it. Entering twice
             // without leaving would stack triggers and fire the handler more than once per click.
-            trig = this.buts_n_list[i].gameObject.AddComponent<EventTrigger>();
+            EventTrigger trig = this.buts_n_list[i].gameObject.AddComponent<EventTrigger>();
             // The entry list is replaced so the new trigger holds only the shared click entry.
             trig.triggers = new List<EventTrigger.Entry>();
             trig.triggers.Add(entryClick);

@@ -199,9 +199,9 @@ public class SceneWorks : SceneState {
         {
             GameObject go = GenericHelper.AddChild(this.grid.transform, this.prefab, false);
             go.SetActive(true);
-            ControlJob cs = ControlJob.Attach(go, OnJobStart, OnJobFinish);
-            cs.Set(RuntimeData.gameinfo.job[i]);
-            this.itemlist.Add(cs);
+            ControlJob cj = ControlJob.Attach(go, OnJobStart, OnJobFinish);
+            cj.Set(RuntimeData.gameinfo.job[i]);
+            this.itemlist.Add(cj);
         }
 
         AutoScrollRect.SetFitHeight(this.grid.gameObject, count);
