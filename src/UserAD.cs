@@ -122,14 +122,14 @@ public class UserAD
     /// </summary>
     public bool OnClickBar()//10次则出现导航箭头
     {
-        bool hascb = false;
+        bool show_arrow = false;
         click_times++;
         if (click_times > 10)
         {
             click_times = 0;
-            hascb = true;
+            show_arrow = true;
         }
-        return hascb;
+        return show_arrow;
     }
 
 }
