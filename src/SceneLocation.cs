@@ -161,11 +161,12 @@ public class SceneLocation : SceneState
         // The id is the number after the last '_' in the selected object's name; for example,
         // "buts_n_3" gives 3. This relies on the EventSystem having selected the clicked button.
         int location_id = GenericHelper.GetValueFromSuffix(be.selectedObject.name, '_');
+        GameDB.Location location = RuntimeData.gameinfo.location.Find(delegate (GameDB.Location x) { return x.id == location_id; });
         // An id with no matching location is ignored and not stored.
-        if (!RuntimeData.gameinfo.location.Exists(delegate (GameDB.Location x) { return x.id == location_id; })) return;
+        if (location == null) return;
         RuntimeData.userData.usermain.location = location_id;
 
-        m_location = RuntimeData.gameinfo.location.Find(delegate (GameDB.Location x) { return x.id == RuntimeData.userData.usermain.location; });
+        m_location = location;
         this.image_background.sprite = ResManager.Load<Sprite>(m_location.icon);
     }
     private void OnForward()
